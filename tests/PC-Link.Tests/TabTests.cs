@@ -87,14 +87,7 @@ public class TabTests {
 
     [Fact]
     public void LogoIsPickedUpShownAndTurnedIntoRows() {
-        string strData = Ui.NewFolder();
-        using( Bitmap bitmap = new Bitmap( 4, 2 ) ) {
-            for( int x = 0; x < 4; x++ ) {
-                bitmap.SetPixel( x, 0, ( x < 1 ) ? Color.Black : Color.White );
-                bitmap.SetPixel( x, 1, Color.Black );
-            }
-            bitmap.Save( Path.Combine( strData, "LOGO1.BMP" ), System.Drawing.Imaging.ImageFormat.Bmp );
-        }
+        string strData = Ui.NewLogoFolder();
         MainForm form = Ui.Start( strData );
         Assert.True( Ctrl<CheckBox>( form, "LogoHeaderEnableCheck" ).Checked );
         Assert.NotNull( Ctrl<PictureBox>( form, "LogoHeaderPicture" ).Image );

@@ -1,4 +1,6 @@
 using System;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -15,6 +17,19 @@ static class Ui {
         string strPath = Path.Combine( Path.GetTempPath(), "pclink-" + Guid.NewGuid().ToString( "N" ) );
         Directory.CreateDirectory( strPath );
         return strPath;
+    }
+
+    // A data folder holding a 4x2 LOGO1.BMP: one dark pixel in the first line, four in the second.
+    public static string NewLogoFolder() {
+        string strData = NewFolder();
+        using( Bitmap bitmap = new Bitmap( 4, 2 ) ) {
+            for( int x = 0; x < 4; x++ ) {
+                bitmap.SetPixel( x, 0, ( x < 1 ) ? Color.Black : Color.White );
+                bitmap.SetPixel( x, 1, Color.Black );
+            }
+            bitmap.Save( Path.Combine( strData, "LOGO1.BMP" ), ImageFormat.Bmp );
+        }
+        return strData;
     }
 
     // A new user whose settings name the data folder given.
