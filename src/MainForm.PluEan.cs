@@ -52,10 +52,10 @@ namespace PC_Link {
 
         private void PluEanList_SelectedIndexChanged( object sender, EventArgs e ) {
             int nIndex = ( 0 < PluEanList.SelectedIndices.Count ) ? PluEanList.SelectedIndices[0] : -1;
-            if( nIndex == _nCurrentPluEanListIndex || IsInputError() ) {
+            // The record being edited stays current while a field is in error or its code is refused.
+            if( 0 > nIndex || nIndex == _nCurrentPluEanListIndex || IsInputError() || !PluEanUpdateCurrentData( _nCurrentPluEanListIndex ) ) {
                 return;
             }
-            PluEanUpdateCurrentData( _nCurrentPluEanListIndex );
             _nCurrentPluEanListIndex = nIndex;
             showPluEanRecord( nIndex );
         }

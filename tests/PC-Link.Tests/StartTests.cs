@@ -65,7 +65,7 @@ public class StartTests {
         string strShown = null;
         Ui.Answer( "OK", dlg => strShown = dlg.Controls.OfType<Label>().First().Text );
         Ui.Click( form, "menuTop_About_Click" );
-        Assert.StartsWith( "PC-Link  Version 1.0.0", strShown );
+        Assert.Equal( "PC-Link  Version 1.0.0", strShown );
         form.Close();
     }
 
