@@ -90,6 +90,11 @@ public class TabTests {
         string strData = Ui.NewLogoFolder();
         MainForm form = Ui.Start( strData );
         Assert.True( Ctrl<CheckBox>( form, "LogoHeaderEnableCheck" ).Checked );
+        string strBrowsed = Path.Combine( strData, "B.BMP" );
+        File.Move( Path.Combine( strData, "LOGO1.BMP" ), strBrowsed );
+        Ui.Answer( "Open", dlg => dlg.Controls.OfType<ComboBox>().First( box => ComboBoxStyle.DropDown == box.DropDownStyle ).Text = strBrowsed );
+        Ui.Click( form, "LogoHeaderBrowseBtn_Click" );
+        Assert.Equal( strBrowsed, Ctrl<TextBox>( form, "LogoHeaderPathText" ).Text );
         Assert.NotNull( Ctrl<PictureBox>( form, "LogoHeaderPicture" ).Image );
         Ui.Call( form, "LogoUpdateCurrentData" );
         Assert.Equal( new[] { "1000", "1111" }, Ctrl<TABLE>( form, "m_table_LOGO1" ).Rows.Select( row => row[0] ) );
