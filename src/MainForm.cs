@@ -374,6 +374,7 @@ namespace PC_Link {
                                                 Application.ProductName, MessageBoxButtons.YesNo, MessageBoxIcon.Question );
                 }
 
+                string strOldFolder = _ecrSettingData.DataFolder;
                 // DataFolder is set before prepareAllData, so the load reads from the new folder.
                 _ecrSettingData.DataFolder =  folderBrowserDialog1.SelectedPath;
 
@@ -384,6 +385,10 @@ namespace PC_Link {
                     }
                     catch( Exception ) {
                         MessageBox.Show( String.Format( global::PC_Link.Properties.Resources.ERR_APPLICATION, 99 ), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+                        // The old folder and its data come back, so no half-loaded data is saved.
+                        _ecrSettingData.DataFolder = strOldFolder;
+                        this.prepareAllData();
+                        this.setAllTabData();
                         return;
                     }
                 }
@@ -546,6 +551,7 @@ namespace PC_Link {
                     this.Enabled = true;
                     Cursor.Current = Cursors.Default;
 
+                    frmSD.Dispose();
                     return;
                 }
 
@@ -553,6 +559,7 @@ namespace PC_Link {
                 Cursor.Current = Cursors.Default;
 
             }
+            frmSD.Dispose();
         }
 
         private void Export_Btn_Click(object sender, EventArgs e)
@@ -638,12 +645,14 @@ namespace PC_Link {
                     this.Enabled = true;
                     Cursor.Current = Cursors.Default;
 
+                    frmSD.Dispose();
                     return;
                 }
 
                 this.Enabled = true;
                 Cursor.Current = Cursors.Default;
             }
+            frmSD.Dispose();
         }
 
         private void menu_ExportImport_Click( object sender, EventArgs e ) {
@@ -690,6 +699,7 @@ namespace PC_Link {
                         this.Enabled = true;
                         Cursor.Current = Cursors.Default;
 
+                        frmSD.Dispose();
                         return;
                     }
 
@@ -828,6 +838,7 @@ namespace PC_Link {
             else if (frmSD.getButtonAction() == SDCardIOForm.NEW_FOLDER) {
                 _ecrSettingData.Data.SdDrive = frmSD.getSelectDrive();
             }
+            frmSD.Dispose();
         }
 
         private void menu_Setting_Click(object sender, EventArgs e) {
@@ -849,6 +860,7 @@ namespace PC_Link {
                 }
 
                 if( bFolderChanged ) {
+                    string strOldFolder = _ecrSettingData.DataFolder;
                     // DataFolder is set before prepareAllData, so the load reads from the newly
                     // chosen folder.
                     _ecrSettingData.DataFolder = dlgSetting._editSettingData.Data.DataFolder;
@@ -866,6 +878,11 @@ namespace PC_Link {
                         }
                         catch( Exception ) {
                             MessageBox.Show( String.Format( global::PC_Link.Properties.Resources.ERR_APPLICATION, 99 ), Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error );
+                            // The old folder and its data come back, so no half-loaded data is saved.
+                            _ecrSettingData.DataFolder = strOldFolder;
+                            this.prepareAllData();
+                            this.setAllTabData();
+                            dlgSetting.Dispose();
                             return;
                         }
                     }
@@ -879,6 +896,7 @@ namespace PC_Link {
                 _ecrSettingData = dlgSetting._editSettingData;
                 _ecrSettingData.Save();
             }
+            dlgSetting.Dispose();
         }
 
         private void menu_Exit_Click(object sender, EventArgs e) {
@@ -966,6 +984,7 @@ namespace PC_Link {
         private void menuTop_About_Click(object sender, EventArgs e) {
             AboutForm dlgAbout = new AboutForm();
             dlgAbout.ShowDialog();
+            dlgAbout.Dispose();
         }
         #endregion
     }

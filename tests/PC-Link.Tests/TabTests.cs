@@ -178,6 +178,35 @@ public class TabTests {
     }
 
     [Fact]
+    public void FolderThatFailsToLoadLeavesTheOldFolderAndItsData() {
+        string strBad = Ui.NewFolder(), strOld = Ui.NewFolder();
+        MainForm form = Ui.Start( strBad );
+        Ctrl<TextBox>( form, "DeptNameText" ).Text = "BREAD";
+        form.Close();
+        File.WriteAllText( Path.Combine( strBad, "VATID.xml" ), "x" );
+        form = Ui.Start( strOld );
+        Ctrl<TextBox>( form, "DeptNameText" ).Text = "MILK";
+        form.Close();
+
+        form = Ui.Restart();
+        Ui.Answer( "OK", dlg => {
+            ( (SettingForm)dlg )._editSettingData.DataFolder = strBad;
+            Ui.Answer( "Yes", box => Ui.Answer( "OK" ) );
+        } );
+        Ui.Click( form, "menu_Setting_Click" );
+        Assert.Equal( strOld, Ui.Get<EcrSettingData>( form, "_ecrSettingData" ).DataFolder );
+        Ui.Answer( "OK", dlg => {
+            Ctrl<FolderBrowserDialog>( form, "folderBrowserDialog1" ).SelectedPath = strBad;
+            Ui.Answer( "Yes", box => Ui.Answer( "OK" ) );
+        } );
+        Ui.Click( form, "menu_Open_Click" );
+        Assert.Equal( "MILK", Ctrl<TextBox>( form, "DeptNameText" ).Text );
+        form.Close();
+        Assert.Equal( "x", File.ReadAllText( Path.Combine( strBad, "VATID.xml" ) ) );
+        Assert.Contains( "MILK", File.ReadAllText( Path.Combine( strOld, "DEPT.xml" ) ) );
+    }
+
+    [Fact]
     public void CheckTaxDataWantsFourRowsTheTaxEditsAccept() {
         MainForm form = Ui.Start( Ui.NewFolder() );
         TABLE table = new TABLE { Rows = Enumerable.Repeat( new[] { "100.0000", "999.99" }, 4 ).ToList() };
