@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Net.NetworkInformation;
 using System.Windows.Forms;
 using EcrDataCtrl;
 using EcrDataCtrl.Format;
@@ -589,10 +588,10 @@ namespace PC_Link {
                     case (int)kTabIndex.DeptTab:
                         if( null != m_file_DEPT ) {
                             foreach( IRECORD rec in m_file_DEPT.Block[0].Record ) {
-                                EcrDataCtrl.Format.FileData.R_Depatment_2 pRecord1 = ( EcrDataCtrl.Format.FileData.R_Depatment_2 )rec;
+                                EcrDataCtrl.Format.FileData.R_Depatment_2 deptRecord = ( EcrDataCtrl.Format.FileData.R_Depatment_2 )rec;
                                 // Names are padded to the 12-character fixed field before export.
                                 // They stay padded in memory afterwards.
-                                pRecord1.text.name.Value = pRecord1.text.name.Value.PadRight( 12 );
+                                deptRecord.text.name.Value = deptRecord.text.name.Value.PadRight( 12 );
                             }
                             bRtn = m_ecrDataCtrl.exportSdCardDeptdt( m_file_DEPT, strPath );
                         }
@@ -601,8 +600,8 @@ namespace PC_Link {
                     case (int)kTabIndex.PluEanTab:
                         if( null != m_file_PLUEAN ) {
                             foreach( IRECORD rec in m_file_PLUEAN.Block[0].Record ) {
-                                EcrDataCtrl.Format.FileData.R_PluEan_2 pRecord1 = ( EcrDataCtrl.Format.FileData.R_PluEan_2 )rec;
-                                pRecord1.text.name.Value = pRecord1.text.name.Value.PadRight( 12 );
+                                EcrDataCtrl.Format.FileData.R_PluEan_2 pluRecord = ( EcrDataCtrl.Format.FileData.R_PluEan_2 )rec;
+                                pluRecord.text.name.Value = pluRecord.text.name.Value.PadRight( 12 );
                             }
                             bRtn = m_ecrDataCtrl.exportSdCardPludt( m_file_PLUEAN, strPath );
                         }
@@ -618,8 +617,8 @@ namespace PC_Link {
                     case (int)kTabIndex.LogoTextTab:
                         if( null != m_file_LOGOTEXT ) {
                             foreach( IRECORD rec in m_file_LOGOTEXT.Block[0].Record ) {
-                                EcrDataCtrl.Format.FileData.R_LogoText pRecord1 = ( EcrDataCtrl.Format.FileData.R_LogoText )rec;
-                                pRecord1.text.text.Value = pRecord1.text.text.Value.PadRight( DEFAULT_LOGOTEXT_RECORD_LENGTH );
+                                EcrDataCtrl.Format.FileData.R_LogoText logoTextRecord = ( EcrDataCtrl.Format.FileData.R_LogoText )rec;
+                                logoTextRecord.text.text.Value = logoTextRecord.text.text.Value.PadRight( DEFAULT_LOGOTEXT_RECORD_LENGTH );
                             }
                             bRtn = m_ecrDataCtrl.exportSdCardLogodt( m_file_LOGOTEXT, strPath );
                         }
@@ -670,7 +669,7 @@ namespace PC_Link {
             DialogResult dlgRes = frmSD.ShowDialog();
             if( dlgRes == DialogResult.OK ) {
                 // The VAT ID path is read once, because both import and export use it.
-                string strPathTaxCSV = frmSD.getSelectVatIdPath();
+                string strPathVatIdCSV = frmSD.getSelectVatIdPath();
 
                 if( frmSD.getButtonAction() == SDCardIOForm.IMPORT ) {
                     string strPath = frmSD.getSelectPath();
@@ -689,7 +688,7 @@ namespace PC_Link {
                     bool bRtnPlu = m_ecrDataCtrl.importSdCardPludt( strPath, ref filePlu );
                     bool bRtnLogo = m_ecrDataCtrl.importSdCardLogodt( strPath, ref fileLogo );
                     bool bRtnTax = m_ecrDataCtrl.importSdCardTaxTb( strPath, ref tableTax );
-                    bool bRtnVatId = m_ecrDataCtrl.importSdCardVatIdTb(strPathTaxCSV, ref tableVatId);
+                    bool bRtnVatId = m_ecrDataCtrl.importSdCardVatIdTb(strPathVatIdCSV, ref tableVatId);
 
                     // An error is shown only when every read failed. Partial success loads
                     // whatever was read.
@@ -711,8 +710,8 @@ namespace PC_Link {
                         else {
                             m_file_DEPT = fileDept;
                             foreach( IRECORD rec in m_file_DEPT.Block[0].Record ) {
-                                EcrDataCtrl.Format.FileData.R_Depatment_2 pRecord1 = ( EcrDataCtrl.Format.FileData.R_Depatment_2 )rec;
-                                pRecord1.text.name.Value = pRecord1.text.name.Value.TrimEnd();
+                                EcrDataCtrl.Format.FileData.R_Depatment_2 deptRecord = ( EcrDataCtrl.Format.FileData.R_Depatment_2 )rec;
+                                deptRecord.text.name.Value = deptRecord.text.name.Value.TrimEnd();
                             }
                         }
                         this.setDeptTabData();
@@ -726,15 +725,15 @@ namespace PC_Link {
                             m_file_PLUEAN = filePlu;
                             ushort count = 0;
                             foreach( IRECORD rec in m_file_PLUEAN.Block[0].Record ) {
-                                EcrDataCtrl.Format.FileData.R_PluEan_2 pRecord1 = ( EcrDataCtrl.Format.FileData.R_PluEan_2 )rec;
-                                if( pRecord1.preset.dept_no.Value == 0 ) {
+                                EcrDataCtrl.Format.FileData.R_PluEan_2 pluRecord = ( EcrDataCtrl.Format.FileData.R_PluEan_2 )rec;
+                                if( pluRecord.preset.dept_no.Value == 0 ) {
                                     m_file_PLUEAN.RemoveRecord2( count );
                                 }
                                 else {
                                     count++;
                                 }
 
-                                pRecord1.text.name.Value = pRecord1.text.name.Value.TrimEnd();
+                                pluRecord.text.name.Value = pluRecord.text.name.Value.TrimEnd();
                             }
                             if( count == 0 ) {
                                 m_file_PLUEAN = null;
@@ -747,8 +746,8 @@ namespace PC_Link {
                     if( null != fileLogo ) {
                         m_file_LOGOTEXT = fileLogo;
                         foreach( IRECORD rec in m_file_LOGOTEXT.Block[0].Record ) {
-                            EcrDataCtrl.Format.FileData.R_LogoText pRecord1 = ( EcrDataCtrl.Format.FileData.R_LogoText )rec;
-                            pRecord1.text.text.Value = pRecord1.text.text.Value.TrimEnd();
+                            EcrDataCtrl.Format.FileData.R_LogoText logoTextRecord = ( EcrDataCtrl.Format.FileData.R_LogoText )rec;
+                            logoTextRecord.text.text.Value = logoTextRecord.text.text.Value.TrimEnd();
                         }
                         this.setLogoTextTabData();
                     }
@@ -789,24 +788,24 @@ namespace PC_Link {
 
                     if( bRtnResult && null != m_file_DEPT ) {
                         foreach( IRECORD rec in m_file_DEPT.Block[0].Record ) {
-                            EcrDataCtrl.Format.FileData.R_Depatment_2 pRecord1 = ( EcrDataCtrl.Format.FileData.R_Depatment_2 )rec;
-                            pRecord1.text.name.Value = pRecord1.text.name.Value.PadRight( 12 );
+                            EcrDataCtrl.Format.FileData.R_Depatment_2 deptRecord = ( EcrDataCtrl.Format.FileData.R_Depatment_2 )rec;
+                            deptRecord.text.name.Value = deptRecord.text.name.Value.PadRight( 12 );
                         }
                         bRtnResult = m_ecrDataCtrl.exportSdCardDeptdt( m_file_DEPT, strPath );
                     }
 
                     if( bRtnResult && null != m_file_PLUEAN ) {
                         foreach( IRECORD rec in m_file_PLUEAN.Block[0].Record ) {
-                            EcrDataCtrl.Format.FileData.R_PluEan_2 pRecord1 = ( EcrDataCtrl.Format.FileData.R_PluEan_2 )rec;
-                            pRecord1.text.name.Value = pRecord1.text.name.Value.PadRight( 12 );
+                            EcrDataCtrl.Format.FileData.R_PluEan_2 pluRecord = ( EcrDataCtrl.Format.FileData.R_PluEan_2 )rec;
+                            pluRecord.text.name.Value = pluRecord.text.name.Value.PadRight( 12 );
                         }
                         bRtnResult = m_ecrDataCtrl.exportSdCardPludt( m_file_PLUEAN, strPath );
                     }
 
                     if( bRtnResult && null != m_file_LOGOTEXT ) {
                         foreach( IRECORD rec in m_file_LOGOTEXT.Block[0].Record ) {
-                            EcrDataCtrl.Format.FileData.R_LogoText pRecord1 = ( EcrDataCtrl.Format.FileData.R_LogoText )rec;
-                            pRecord1.text.text.Value = pRecord1.text.text.Value.PadRight( DEFAULT_LOGOTEXT_RECORD_LENGTH );
+                            EcrDataCtrl.Format.FileData.R_LogoText logoTextRecord = ( EcrDataCtrl.Format.FileData.R_LogoText )rec;
+                            logoTextRecord.text.text.Value = logoTextRecord.text.text.Value.PadRight( DEFAULT_LOGOTEXT_RECORD_LENGTH );
                         }
                         bRtnResult = m_ecrDataCtrl.exportSdCardLogodt( m_file_LOGOTEXT, strPath );
                     }
@@ -821,7 +820,7 @@ namespace PC_Link {
 
                     if( bRtnResult && null != m_table_VATID )
                     {
-                        bRtnResult = m_ecrDataCtrl.exportSdCardVatIdTb( m_table_VATID, strPathTaxCSV );
+                        bRtnResult = m_ecrDataCtrl.exportSdCardVatIdTb( m_table_VATID, strPathVatIdCSV );
                     }
 
                     if( !bRtnResult ) {
