@@ -298,14 +298,14 @@ namespace PC_Link {
             this.updateTabData( _nCurrentTabPageIndex );
             _nCurrentTabPageIndex = OperationSelectTabCtrl.SelectedIndex;
 
-            // The third top menu is enabled only while tab index 1 is showing.
-            if (_nCurrentTabPageIndex == 1)
+            // The Record menu is enabled only while the PLU/EAN tab is showing.
+            if (_nCurrentTabPageIndex == (int)kTabIndex.PluEanTab)
             {
-                MainMenu.Items[2].Enabled = true;
+                menuTop_Record.Enabled = true;
             }
             else
             {
-                MainMenu.Items[2].Enabled = false;
+                menuTop_Record.Enabled = false;
             }
         }
         #endregion
@@ -410,9 +410,9 @@ namespace PC_Link {
             updateTabData();
             LogoUpdateCurrentData();
 
-            // The last argument selects the dialog mode: 0 for import and export, 1 for import, 2
-            // for export.
-            SDCardIOForm frmSD = new SDCardIOForm( m_ecrDataCtrl, 1 );
+            // The last argument selects the dialog mode: 0 for import and export, IMPORT for import,
+            // EXPORT for export.
+            SDCardIOForm frmSD = new SDCardIOForm( m_ecrDataCtrl, SDCardIOForm.IMPORT );
 
             if( !String.IsNullOrEmpty( _ecrSettingData.Data.SdDrive ) ) {
                 frmSD.setDefaultDrive( _ecrSettingData.Data.SdDrive );
@@ -569,7 +569,7 @@ namespace PC_Link {
             updateTabData();
             LogoUpdateCurrentData();
 
-            SDCardIOForm frmSD = new SDCardIOForm( m_ecrDataCtrl, 2 );
+            SDCardIOForm frmSD = new SDCardIOForm( m_ecrDataCtrl, SDCardIOForm.EXPORT );
             if( !String.IsNullOrEmpty( _ecrSettingData.Data.SdDrive ) ) {
                 frmSD.setDefaultDrive( _ecrSettingData.Data.SdDrive );
             }

@@ -6,7 +6,7 @@ using EcrDataCtrl;
 
 namespace PC_Link {
     /// <summary>
-    /// Picks the SD card drive and folder for an import or export. Mode 0 offers both, 1 import, 2 export.
+    /// Picks the SD card drive and folder for an import or export. Mode 0 offers both, IMPORT import, EXPORT export.
     /// </summary>
     public partial class SDCardIOForm : Form {
         public const int IMPORT = 1;
@@ -19,8 +19,8 @@ namespace PC_Link {
         public SDCardIOForm( CEcrDataCtrl ecrDataCtrl, int nMode ) {
             InitializeComponent();
             m_ecrDataCtrl = ecrDataCtrl;
-            Import_Btn.Visible = ( 2 != nMode );
-            Export_Btn.Visible = ( 1 != nMode );
+            Import_Btn.Visible = ( EXPORT != nMode );
+            Export_Btn.Visible = ( IMPORT != nMode );
             DriveCombo.Items.AddRange( DriveInfo.GetDrives().Where( drive => drive.IsReady ).Select( drive => (object)drive.Name ).ToArray() );
             if( 0 < DriveCombo.Items.Count ) {
                 DriveCombo.SelectedIndex = 0;
